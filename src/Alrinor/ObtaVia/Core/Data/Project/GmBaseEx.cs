@@ -1,0 +1,117 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+
+namespace Alrinor.ObtaVia.Core.Data.Project
+{
+	/// <summary>
+	/// Base class for all types that are elements in a job
+	/// </summary>
+    [DataContract(Namespace = "http://vendor.example/ObtaVia.Services.RestApi/v1")]
+	[Serializable]
+	public abstract class GmBaseEx : IGmObjectStatus, IAssignable, IComparable
+	{
+        public event PropertyChangedEventHandler PropertyChanged;
+
+		#region IGmObjectStatus Members
+
+		/// <summary>
+		/// represents the status of an element in a job
+		/// </summary>
+		public GmState StateOfObject { get; set; }
+		
+		/// <summary>
+		/// Returns true if the content is modified
+		/// </summary>
+		public bool IsModified
+		{
+			get { return StateOfObject != GmState.Unchanged; }
+		}
+
+		#endregion
+
+        protected virtual void OnPropertyChanged(string propertyName)
+        {
+            // changes of member -> object has been modified
+            StateOfObject = GmState.Modified;
+
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+		/// <summary>
+		/// Implements the comparison for value types.
+		/// </summary>
+		/// <param name="other"></param>
+		/// <returns>true if equal, false if not equal</returns>
+		protected bool Equals(GmBaseEx other)
+		{
+			if (other == null)
+			{
+				return false;
+			}
+			return StateOfObject == other.StateOfObject;
+		}
+		
+		/// <summary>
+		/// Returns the hash code of an object.
+		/// </summary>
+		/// <returns>hash code of an object</returns>
+		public override int GetHashCode()
+		{
+			return (int)StateOfObject;
+		}
+
+		/// <summary>
+		/// Assigns other object to this instance
+		/// </summary>
+		/// <param name="other"></param>
+		/// <returns></returns>
+		protected bool Assign(GmBaseEx other)
+		{
+			if (other == null)
+			{
+				return false;
+			}
+
+			StateOfObject = other.StateOfObject;
+			
+			return true;
+		}
+
+		#region IComparable<GmBase> Members
+
+		public int CompareTo(GmBaseEx other)
+		{
+			if (other == null)
+			{
+				throw new NullReferenceException();
+			}
+
+			return StateOfObject.CompareTo(other.StateOfObject);
+		}
+
+		#endregion
+
+        #region IComparable Members
+
+        public abstract int CompareTo(object other);
+
+        #endregion
+
+        #region GmObjectValidity Members
+
+        public abstract bool IsValid { get; }
+
+        #endregion
+
+        #region IAssignable Members
+
+        public abstract bool Assign(object other);
+
+        #endregion
+    }
+}
