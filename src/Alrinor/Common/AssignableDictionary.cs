@@ -37,7 +37,7 @@ namespace Alrinor.Common
             StringBuilder sbTemp = new StringBuilder();
             foreach (TKey tKey in this.Keys)
             {
-                sbTemp.AppendFormat("Key={0}, Value{1}", tKey.ToString(), this[tKey].ToString());
+                sbTemp.AppendFormat("Key={0}, Value={1}", tKey.ToString(), this[tKey].ToString());
                 sbTemp.AppendLine();
             }
             return sbTemp.ToString();

@@ -10,7 +10,6 @@ using System.Reflection;
 using System.Text;
 using log4net;
 using Alrinor.ObtaVia.Core.Data.Project;
-using Alrinor.ObtaVia.Core.Data.User;
 
 namespace Alrinor.ObtaVia.Core
 {

@@ -1,7 +1,9 @@
 using System;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
+using Alrinor.Common;
 
 namespace Alrinor.ObtaVia.Core.Data.Project
 {
@@ -31,7 +33,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 
 		#endregion
 
-        protected virtual void OnPropertyChanged(string propertyName)
+        protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             // changes of member -> object has been modified
             StateOfObject = GmState.Modified;

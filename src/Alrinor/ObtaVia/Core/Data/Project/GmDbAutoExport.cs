@@ -1,6 +1,5 @@
 using System;
 using Alrinor.Common;
-using Alrinor.Common.Data;
 
 namespace Alrinor.ObtaVia.Core.Data.Project
 {
@@ -117,6 +116,18 @@ namespace Alrinor.ObtaVia.Core.Data.Project
                 return CompareTo((GmDbAutoExport)other);
             }
             throw new NullReferenceException();
+        }
+
+        #endregion
+
+        #region GmObjectValidity Members
+
+        /// <summary>
+        /// Valid with a path for the files and an interval of -1 (export all) or more days.
+        /// </summary>
+        public override bool IsValid
+        {
+            get { return !string.IsNullOrEmpty(_pathToFiles) && _intervalInDays >= -1; }
         }
 
         #endregion

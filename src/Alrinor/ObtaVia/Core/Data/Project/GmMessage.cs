@@ -7,7 +7,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
 using log4net;
-using Common.Annotations;
 using Alrinor.Common;
 
 

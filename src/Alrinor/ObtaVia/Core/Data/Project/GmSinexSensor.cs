@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Alrinor.Common;
-using Alrinor.ObtaVia.Core.Data.Project.Measurement;
 
 namespace Alrinor.ObtaVia.Core.Data.Project
 {

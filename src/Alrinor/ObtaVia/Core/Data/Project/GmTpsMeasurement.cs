@@ -5,8 +5,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using JetBrains.Annotations;
 using Alrinor.Common;
-using Alrinor.ObtaVia.Core.Data.Client;
-using Alrinor.ObtaVia.Core.Data.Project.Measurement;
 
 namespace Alrinor.ObtaVia.Core.Data.Project
 {
