@@ -51,6 +51,7 @@ namespace Alrinor.Common.NativeWin
             catch (Exception ex)
             {
                 m_log.Error("mini dump not written", ex);
+                File.Delete(fileName);
                 return false;
             }
         }
