@@ -208,6 +208,7 @@ namespace Alrinor.ObtaVia.Core
 				        {
 					        parameters.Add(commandLine.Substring(start, (end - start) + 1)); 
 				        }
+				        start = i + 1;
 			        }
 		        }
 	        }

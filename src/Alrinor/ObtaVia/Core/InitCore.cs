@@ -32,7 +32,7 @@ namespace Alrinor.ObtaVia.Core
             {
                 if (strArg.StartsWith("/ci:", System.StringComparison.OrdinalIgnoreCase))
                 {
-                    string strCultureInfo = strArg.Substring(strArg.IndexOf("/ci:") + "/ci:".Length);
+                    string strCultureInfo = strArg.Substring(strArg.IndexOf("/ci:", System.StringComparison.OrdinalIgnoreCase) + "/ci:".Length);
                     try
                     {
                         Thread.CurrentThread.CurrentUICulture = new CultureInfo(strCultureInfo);

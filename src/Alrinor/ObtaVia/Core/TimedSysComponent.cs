@@ -79,7 +79,7 @@ namespace Alrinor.ObtaVia.Core
 
             try
             {
-                m_iIntervalMsec = iDueTimeMsec;
+                m_iIntervalMsec = iIntervalMsec;
                 m_timer.Change(iDueTimeMsec, iIntervalMsec);
             }
             catch (Exception)

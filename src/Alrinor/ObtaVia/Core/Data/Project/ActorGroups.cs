@@ -1300,22 +1300,20 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 			// Throws if Items is null. EnsureActorGroup guarantees a list for event groups.
 			foreach (GmActorGroupItem item in gmActorGroup.Items)
 			{
-				// Each slot is filled once, from the first item. Later items cannot overwrite it,
-				// so a 0 from the first item sticks if HasValue treats 0 as set. With items
-				// [sensor 5, action 9], slot 4 may therefore read 0, not 9.
-				if (!simpleData.HasValue(1))
+				// Each slot holds the value of the item that carries it, and 0 when none does.
+				if (item.TpsSensorId != 0 || !simpleData.HasValue(1))
 				{
 					simpleData.SetInt(1, item.TpsSensorId);
 				}
-				if (!simpleData.HasValue(2))
+				if (item.TpsPointGroupId != 0 || !simpleData.HasValue(2))
 				{
 					simpleData.SetInt(2, item.TpsPointGroupId);
 				}
-				if (!simpleData.HasValue(3))
+				if (item.GenericSensorId != 0 || !simpleData.HasValue(3))
 				{
 					simpleData.SetInt(3, item.GenericSensorId);
 				}
-				if (!simpleData.HasValue(4))
+				if (item.ActionId != 0 || !simpleData.HasValue(4))
 				{
 					simpleData.SetInt(4, item.ActionId);
 				}

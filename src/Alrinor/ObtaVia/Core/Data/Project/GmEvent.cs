@@ -154,6 +154,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
                 && Equals(_description, other._description)
                 && _monitoringSysId == other._monitoringSysId
                 && _groupId == other._groupId 
+                && _tpsSensorId == other._tpsSensorId
                 && _genericSensorId == other._genericSensorId
                 && _actionId == other._actionId
                 && Equals(_startTime, other._startTime)
@@ -286,9 +287,9 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         /// </summary>
         public DateTime CalculateNextTrigger(DateTime dtCurrent)
         {
-            // A zero interval returns DateTime.MaxValue, meaning "never", before Continuous is
-            // looked at.
-            if (Interval == 0)
+            // A zero interval returns DateTime.MaxValue, meaning "never", unless the event is
+            // continuous.
+            if (Interval == 0 && !Continuous)
                 return DateTime.MaxValue;
 
             // The day is built with Local kind, so the trigger times are local times.

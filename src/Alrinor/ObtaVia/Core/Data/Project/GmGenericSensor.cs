@@ -47,7 +47,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
             }
 
             // same object
-            if (other == this)
+            if (ReferenceEquals(other, this))
             {
                 return true;
             }

@@ -38,7 +38,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
       if (other == null){return false;}
       // Self-assignment returns early so the base copy never reads from the object it is
       // overwriting.
-      if (other == this){return true;}
+      if (ReferenceEquals(other, this)){return true;}
 
       _ibisUnitId = other._ibisUnitId;
 

@@ -86,7 +86,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
       {
         return false;
       }
-      if (other == this)
+      if (ReferenceEquals(other, this))
       {
         return true;
       }

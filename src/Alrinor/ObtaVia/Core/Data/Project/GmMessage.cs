@@ -768,8 +768,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
                 return false;
             }
 
-            // Only the listed fields are copied, along with the base state below. _limitChecksId
-            // and _messageType are left as they are on this instance.
+            // The listed fields are copied, along with the base state below.
             _monitoringSysId = other._monitoringSysId;
             _pointId = other._pointId;
             _tpsMeasurementId = other._tpsMeasurementId;
@@ -781,6 +780,8 @@ namespace Alrinor.ObtaVia.Core.Data.Project
             _messageState = other._messageState;
             _acknowledgeEpoch = other._acknowledgeEpoch;
             _customText = other._customText;
+            _limitChecksId = other._limitChecksId;
+            _messageType = other._messageType;
             _point = other._point;
             _tpsSensor = other._tpsSensor;
             _genericSensor = other._genericSensor;

@@ -45,7 +45,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         {
             if (other == null) { return false; }
             // Self-assignment is a no-op that still reports success.
-            if (other == this) { return true; }
+            if (ReferenceEquals(other, this)) { return true; }
 
             _pointId = other._pointId;
             _observationTypeId = other._observationTypeId;

@@ -173,7 +173,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         {
             if (other == null) return false;
             // Self-assignment returns early and leaves every field as it is.
-            if (other == this) return true;
+            if (ReferenceEquals(other, this)) return true;
 
             _description = other._description;
             _creationTime = other._creationTime;

@@ -73,7 +73,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         public bool Assign(GmProfile other)
         {
             if (other == null) return false;
-            if (other == this) return true;
+            if (ReferenceEquals(other, this)) return true;
 
             _azimuth = other._azimuth;
             _description = other._description;

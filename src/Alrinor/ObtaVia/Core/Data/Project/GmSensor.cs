@@ -303,7 +303,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 
             // When this side has no communication parameters, they only match if the other side
             // has none either.
-            var commParamMatch = _commParam != null ? _commParam.Equals(other._commParam) : _commParam == null;
+            var commParamMatch = _commParam != null ? _commParam.Equals(other._commParam) : other._commParam == null;
 
             return commParamMatch
                  && base.Equals(other)

@@ -64,9 +64,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 		public bool Assign( GmSinexSensor other )
 		{
 			if ( other == null ) return false;
-			// This uses the overloaded == operator, which compares by value. A source equal in
-			// value returns true without copying the base fields.
-			if ( other == this ) return true;
+			if ( ReferenceEquals(other, this) ) return true;
 
 			_antenna = other._antenna;
 			_antennaSerial = other._antennaSerial;

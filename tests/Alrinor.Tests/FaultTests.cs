@@ -1,0 +1,133 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.Threading;
+using Alrinor.ObtaVia.Core;
+using Alrinor.ObtaVia.Core.Data.Project;
+using Alrinor.ObtaVia.Core.Light;
+using Xunit;
+
+namespace Alrinor.Tests
+{
+    /// <summary>
+    /// Started by <see cref="FaultTests.CultureArgumentIgnoresCase"/> as a process of its own: starts the
+    /// core with this process's command line and prints the culture it set.
+    /// </summary>
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            GlobalFilesAndPaths.SetRootPathForTest(args[0]);
+            InitCore.Init(null, "CultureTest");
+            Console.Write(CultureInfo.CurrentCulture.Name);
+        }
+    }
+
+    public class FaultTests
+    {
+        [Fact]
+        public void SensorWithoutCommParamDiffersFromOneWithNoCommParam()
+        {
+            var without = new GmGenericSensor { Name = "S" };
+            var with = new GmGenericSensor { Name = "S", CommParam = new NoCommParam() };
+            Assert.False(without.Equals(with));
+            Assert.False(with.Equals(without));
+        }
+
+        [Fact]
+        public void EventsDifferingInTpsSensorAreNotEqual()
+        {
+            Assert.NotEqual(new GmEvent { TpsSensorId = 1 }, new GmEvent { TpsSensorId = 2 });
+        }
+
+        [Fact]
+        public void AssignCopiesFromAValueEqualSource()
+        {
+            var nullMeasurement = new GmNullMeasurement(new GmNullMeasurement { ID = 2, Name = "b" });
+            Assert.Equal(new object[] { 2, "b" }, new object[] { nullMeasurement.ID, nullMeasurement.Name });
+            var limitCheck = new GmLimitCheck(new GmLimitCheck { ID = 4, Name = "lc" });
+            Assert.Equal(new object[] { 4, "lc" }, new object[] { limitCheck.ID, limitCheck.Name });
+            var profile = new GmProfile { ID = 1, Name = "a" };
+            Assert.True(profile.Assign(new GmProfile { ID = 2, Name = "b" }));
+            Assert.Equal(new object[] { 2, "b" }, new object[] { profile.ID, profile.Name });
+        }
+
+        [Fact]
+        public void MessageCopyKeepsMessageTypeAndLimitCheck()
+        {
+            var message = new GmMessage(GmMessage.enumMessage.typeMessagePowerFailure, "text")
+            {
+                MessageType = new GmMessageType { ID = 2, Text = "Power" },
+                LimitChecksId = 8
+            };
+            var copy = new GmMessage(message);
+            Assert.True(copy.Equals(message));
+            Assert.Equal(8, copy.LimitChecksId);
+            Assert.Contains("M:Power ", copy.GetMessageText("P"));
+        }
+
+        [Fact]
+        public void GuiDataSlotsComeFromTheItemsThatCarryThem()
+        {
+            var gmEvent = new GmEvent
+            {
+                GenericSensorId = 5, GenericSensor = new GmGenericSensor { ID = 5, Name = "S5" },
+                ActionId = 9, Action = new GmAction { ID = 9, Command = "run" }
+            };
+            GmActorGroupHelper.EnsureActorGroup(ref gmEvent);
+            GmSimpleData data = GmActorGroupHelper.GetGuiData(gmEvent.ActorGroup);
+            Assert.Equal(new[] { 0, 0, 5, 9 }, new[] { data.GetInt(1), data.GetInt(2), data.GetInt(3), data.GetInt(4) });
+        }
+
+        [Fact]
+        public void ContinuousEventWithoutIntervalTriggers()
+        {
+            var now = new DateTime(2021, 3, 1, 9, 0, 0, DateTimeKind.Local);
+            var gmEvent = new GmEvent { Continuous = true };
+            Assert.True(gmEvent.IsActive);
+            Assert.Equal(now.AddSeconds(1), gmEvent.CalculateNextTrigger(now));
+        }
+
+        [Fact]
+        public void ChangedTimerKeepsItsIntervalAfterRestart()
+        {
+            int ticks = 0;
+            using (var timed = new TimedSysComponent(s => Interlocked.Increment(ref ticks), null, 0, 60000))
+            {
+                timed.Start();
+                timed.ChangeTimer(60000, 20);
+                timed.Stop(ISysComponentStopType.stProjectStop);
+                timed.WaitForStop();
+                Interlocked.Exchange(ref ticks, 0);
+                timed.Start();
+                Thread.Sleep(500);
+                timed.Stop(ISysComponentStopType.stProjectStop);
+                timed.WaitForStop();
+            }
+            Assert.True(ticks >= 3, "ticks: " + ticks);
+        }
+
+        [Fact]
+        public void ParseArgumentsSplitsEveryToken()
+        {
+            Assert.Equal(new[] { "/Project:A", "/ci:de" }, CommandLineArgsBasic.ParseArguments("/Project:A /ci:de", false));
+            Assert.Equal(new[] { "a b", "cd" }, CommandLineArgsBasic.ParseArguments("\"a b\" cd", false));
+        }
+
+        [Fact]
+        public void CultureArgumentIgnoresCase()
+        {
+            var start = new ProcessStartInfo("mono", string.Format("\"{0}\" \"{1}\" /CI:de-DE", typeof(Program).Assembly.Location, TempFolder.Create()))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            using (Process process = Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                Assert.Equal("de-DE", output);
+            }
+        }
+    }
+}
