@@ -48,7 +48,7 @@ namespace dorlavex_cleanup.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to All cleanup operations were completed successfullyp.
+        ///   Looks up a localized string similar to All cleanup operations were completed successfully..
         /// </summary>
         internal static string CleanupCompleted {
             get {
