@@ -162,8 +162,8 @@ namespace Alrinor.Tests
             Assert.Equal(GmMessage.enumMessage.typeMessageTypesUndef, action.ActionFailedMessageType);
         }
 
-        [Fact]
-        public void EnsureActorGroupBuildsItemsFromEvent()
+        /// <summary>The actor group EnsureActorGroup builds for an event with generic sensor 5 and action 9.</summary>
+        internal static GmActorGroup SensorAndActionGroup()
         {
             var gmEvent = new GmEvent
             {
@@ -171,7 +171,13 @@ namespace Alrinor.Tests
                 ActionId = 9, Action = new GmAction { ID = 9, Command = "run" }
             };
             GmActorGroupHelper.EnsureActorGroup(ref gmEvent);
-            GmActorGroup group = gmEvent.ActorGroup;
+            return gmEvent.ActorGroup;
+        }
+
+        [Fact]
+        public void EnsureActorGroupBuildsItemsFromEvent()
+        {
+            GmActorGroup group = SensorAndActionGroup();
             Assert.Equal("S5", group.Name);
             Assert.Equal(2, group.Items.Count);
             Assert.Equal(new[] { -1, -2 }, new[] { group.Items[0].ID, group.Items[1].ID });

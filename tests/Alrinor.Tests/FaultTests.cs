@@ -69,13 +69,7 @@ namespace Alrinor.Tests
         [Fact]
         public void GuiDataSlotsComeFromTheItemsThatCarryThem()
         {
-            var gmEvent = new GmEvent
-            {
-                GenericSensorId = 5, GenericSensor = new GmGenericSensor { ID = 5, Name = "S5" },
-                ActionId = 9, Action = new GmAction { ID = 9, Command = "run" }
-            };
-            GmActorGroupHelper.EnsureActorGroup(ref gmEvent);
-            GmSimpleData data = GmActorGroupHelper.GetGuiData(gmEvent.ActorGroup);
+            GmSimpleData data = GmActorGroupHelper.GetGuiData(GmRuleTests.SensorAndActionGroup());
             Assert.Equal(new[] { 0, 0, 5, 9 }, new[] { data.GetInt(1), data.GetInt(2), data.GetInt(3), data.GetInt(4) });
         }
 
