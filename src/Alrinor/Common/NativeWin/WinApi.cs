@@ -22,8 +22,6 @@ namespace Alrinor.Common.NativeWin
         /// </summary>
         public enum MINIDUMP_TYPE
         {
-            MiniDumpNormal = 0,
-            MiniDumpWithDataSegs = 1,
             MiniDumpWithFullMemory = 2
         }
 
