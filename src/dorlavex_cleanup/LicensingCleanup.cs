@@ -55,18 +55,19 @@ namespace dorlavex_cleanup
             m_updateStatus.UpdateStatus(string.Format("Ending running '{0}' processes...", ComponentName));
             Processes.KillProcess(ComponentName, TimeoutMilliseconds);
 
-            m_updateStatus.UpdateStatus(string.Format("Deleting folder '{0}'...", DataFolder));
-            if (!Directory.Exists(DataFolder))
+            string folder = DataFolder;
+            m_updateStatus.UpdateStatus(string.Format("Deleting folder '{0}'...", folder));
+            if (!Directory.Exists(folder))
             {
-                m_updateStatus.UpdateStatus(string.Format("Folder '{0}' not found.", DataFolder));
+                m_updateStatus.UpdateStatus(string.Format("Folder '{0}' not found.", folder));
             }
-            else if (DirectoryCleanUp.CleanUpDirectory(DataFolder, DateTime.Now.AddDays(1), true, null))
+            else if (DirectoryCleanUp.CleanUpDirectory(folder, DateTime.Now.AddDays(1), true, null))
             {
-                m_updateStatus.UpdateStatus(string.Format("Folder '{0}' deleted.", DataFolder));
+                m_updateStatus.UpdateStatus(string.Format("Folder '{0}' deleted.", folder));
             }
             else
             {
-                m_updateStatus.UpdateStatus(string.Format("Folder '{0}' could not be deleted.", DataFolder));
+                m_updateStatus.UpdateStatus(string.Format("Folder '{0}' could not be deleted.", folder));
             }
         }
     }

@@ -14,6 +14,20 @@ using Xunit;
 
 namespace Alrinor.Tests
 {
+    /// <summary>Ports on 127.0.0.1 for the tests' listeners.</summary>
+    public static class LocalPort
+    {
+        /// <summary>A port on 127.0.0.1 that nothing listens on.</summary>
+        public static int Free()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+    }
+
     public class MailTests
     {
         /// <summary>Accepts one SMTP session on 127.0.0.1 and returns what the client sent.</summary>
@@ -84,10 +98,7 @@ namespace Alrinor.Tests
             Assert.False(Mail.IsValidAddress("no address"));
             Assert.False(Mail.IsValidAddress(""));
 
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = LocalPort.Free();
             Assert.False(Mail.SendTestMail("a@example.com", "b@example.com", "127.0.0.1", port, "", "", false));
         }
     }
@@ -97,10 +108,7 @@ namespace Alrinor.Tests
         [Fact]
         public void GetRequestReturnsBodyAndDecodesJson()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = LocalPort.Free();
             using (var http = new HttpListener())
             {
                 http.Prefixes.Add("http://127.0.0.1:" + port + "/");

@@ -21,8 +21,7 @@ namespace Alrinor.ObtaVia.Core
             get { return GetString(RegistryHive.LocalMachine, SubKeyObtaVia, "DataRootPath", "", false); }
             set
             {
-                using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default))
-                using (RegistryKey key = baseKey.CreateSubKey(SubKeyObtaVia))
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(SubKeyObtaVia))
                 {
                     key.SetValue("DataRootPath", value);
                 }
