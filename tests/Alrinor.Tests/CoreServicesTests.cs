@@ -78,7 +78,8 @@ namespace Alrinor.Tests
                     DisplayName = "Monitor"
                 };
 
-                Assert.True(Mail.MailTo("alice@example.com", "Alarm", "<b>limit</b>", new List<string> { attachment, "missing.txt" }, settings));
+                Assert.False(Mail.MailTo("", "Alarm", "", null, settings));
+                Assert.True(Mail.MailTo("alice@example.com;", "Alarm", "<b>limit</b>", new List<string> { attachment, "missing.txt" }, settings));
                 Assert.True(session.Wait(10000));
                 string received = session.Result;
                 Assert.Contains("RCPT TO:<alice@example.com>", received);

@@ -94,6 +94,7 @@ namespace Alrinor.Tests
                 timed.WaitForStop();
                 Interlocked.Exchange(ref ticks, 0);
                 timed.Start();
+                Assert.False(timed.IsStopped);
                 Thread.Sleep(500);
                 timed.Stop(ISysComponentStopType.stProjectStop);
                 timed.WaitForStop();
@@ -106,6 +107,8 @@ namespace Alrinor.Tests
         {
             Assert.Equal(new[] { "/Project:A", "/ci:de" }, CommandLineArgsBasic.ParseArguments("/Project:A /ci:de", false));
             Assert.Equal(new[] { "a b", "cd" }, CommandLineArgsBasic.ParseArguments("\"a b\" cd", false));
+            Assert.Equal(new[] { "copy", "a", "bb", "c d", "e" }, CommandLineArgsBasic.ParseArguments("copy a bb \"c d\" e", false));
+            Assert.Equal(new[] { "x", "y" }, CommandLineArgsBasic.ParseArguments("x  \"\" y", false));
         }
 
         [Fact]

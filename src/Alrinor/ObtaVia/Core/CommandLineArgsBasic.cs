@@ -204,7 +204,7 @@ namespace Alrinor.ObtaVia.Core
 				        if (commandLine[i] == ' ')
 					        end--;
 				        if(commandLine[end] == '\"' && !keepQuotes)       end--;
-				        if (start >= 0 && end >= 0 && end > start)
+				        if (start >= 0 && end >= 0 && end >= start)
 				        {
 					        parameters.Add(commandLine.Substring(start, (end - start) + 1)); 
 				        }

@@ -44,7 +44,7 @@ namespace Alrinor.ObtaVia.Core
             {
                 // prepare receivers list
                 var strReceivers = receivers.Replace(';', ',');
-                var arrReceivers = strReceivers.Split(',');
+                var arrReceivers = strReceivers.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 if (!arrReceivers.Any())
                 {
                     Log.DebugFormat("No receivers defined.");

@@ -130,6 +130,7 @@ namespace Alrinor.ObtaVia.Core
         {
             if (m_timer != null)
                 return;
+            m_bStop = false;
             m_timer = new Timer(new TimerCallback(TimerCb), m_stateInfo, m_iDueTimeMsec,  m_iIntervalMsec);
         }
 
