@@ -280,6 +280,7 @@ namespace Alrinor.Tests
                 timed.Stop(ISysComponentStopType.stSysShutdown);
                 Assert.True(timed.WaitForStop());
                 Assert.True(timed.IsStopped);
+                Thread.Sleep(50); // Mono signals the stop event at once; a tick already dispatched may still run
                 int stoppedAt = ticks;
                 Thread.Sleep(100);
                 Assert.Equal(stoppedAt, ticks);
