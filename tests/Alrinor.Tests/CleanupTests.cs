@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using Alrinor.ObtaVia.Core;
 using dorlavex_cleanup;
 using Xunit;
 
@@ -24,10 +23,7 @@ namespace Alrinor.Tests
             File.WriteAllText(Path.Combine(folder, "licence.dat"), "x");
             File.WriteAllText(Path.Combine(folder, "keys", "key.bin"), "y");
 
-            string exe = TempFolder.Create() + "Dorlavex";
-            File.Copy("/bin/sleep", exe);
-            Assert.True(Processes.LaunchApp("/bin/chmod", "+x " + exe, true, true));
-            using (Process process = Process.Start(exe, "60"))
+            using (Process process = Process.Start(SleepProgram.Create("Dorlavex"), "60"))
             {
                 var status = new StatusLines();
                 new LicensingCleanup(status).Run();

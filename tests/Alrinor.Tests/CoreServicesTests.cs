@@ -28,6 +28,18 @@ namespace Alrinor.Tests
         }
     }
 
+    /// <summary>Executable copies of /bin/sleep under a name the test chooses.</summary>
+    public static class SleepProgram
+    {
+        public static string Create(string name)
+        {
+            string exe = TempFolder.Create() + name;
+            File.Copy("/bin/sleep", exe);
+            Assert.True(Processes.LaunchApp("/bin/chmod", "+x " + exe, true, true));
+            return exe;
+        }
+    }
+
     public class MailTests
     {
         /// <summary>Accepts one SMTP session on 127.0.0.1 and returns what the client sent.</summary>
@@ -325,9 +337,7 @@ namespace Alrinor.Tests
         [Fact]
         public void StartedProcessIsFoundAndKilled()
         {
-            string exe = TempFolder.Create() + "alrsleeper";
-            File.Copy("/bin/sleep", exe);
-            Assert.True(Processes.LaunchApp("/bin/chmod", "+x " + exe, true, true));
+            string exe = SleepProgram.Create("alrsleeper");
             Assert.False(Processes.LaunchApp("", "", false, false));
             Assert.True(Processes.LaunchApp(exe, "30", false, false));
             Thread.Sleep(300);
