@@ -109,6 +109,7 @@ namespace Alrinor.Tests
             Assert.Equal(new[] { "a b", "cd" }, CommandLineArgsBasic.ParseArguments("\"a b\" cd", false));
             Assert.Equal(new[] { "copy", "a", "bb", "c d", "e" }, CommandLineArgsBasic.ParseArguments("copy a bb \"c d\" e", false));
             Assert.Equal(new[] { "x", "y" }, CommandLineArgsBasic.ParseArguments("x  \"\" y", false));
+            Assert.Equal(new[] { "/Project:A", "/ci:de" }, CommandLineArgsBasic.ParseArguments(" /Project:A /ci:de", false));
         }
 
         [Fact]

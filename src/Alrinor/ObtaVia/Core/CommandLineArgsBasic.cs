@@ -203,7 +203,7 @@ namespace Alrinor.ObtaVia.Core
 				        int end = i;
 				        if (commandLine[i] == ' ')
 					        end--;
-				        if(commandLine[end] == '\"' && !keepQuotes)       end--;
+				        if(end >= 0 && commandLine[end] == '\"' && !keepQuotes)       end--;
 				        if (start >= 0 && end >= 0 && end >= start)
 				        {
 					        parameters.Add(commandLine.Substring(start, (end - start) + 1)); 
