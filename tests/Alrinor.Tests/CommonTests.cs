@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using Alrinor.Common;
 using Alrinor.Common.IO;
@@ -57,7 +58,7 @@ namespace Alrinor.Tests
             Assert.Equal(List(1, 2).GetHashCode(), List(2, 1).GetHashCode());
             Assert.True(List(9).CompareTo(List(1, 2)) < 0);
             Assert.True(List(1, 3).CompareTo(List(1, 2)) > 0);
-            Assert.Equal(-1, List(1).CompareTo(null));
+            Assert.Equal(1, List(1).CompareTo(null));
             Assert.Equal("1" + Environment.NewLine + "2" + Environment.NewLine, List(1, 2).ToString());
         }
 
@@ -196,9 +197,13 @@ namespace Alrinor.Tests
             DumpHelper.FilePath = dir + "Dumps";
             DumpHelper.FileNameId = "_t";
 
-            DumpHelper.DomainUnhandledException(this, new UnhandledExceptionEventArgs(new Exception("outer", new Exception("inner")), false));
+            // raised the way the runtime raises it, through the event's delegate
+            UnhandledExceptionEventHandler handler = DumpHelper.DomainUnhandledException;
+            handler.DynamicInvoke(this, new UnhandledExceptionEventArgs(new Exception("outer", new Exception("inner")), false));
 
             string description = Directory.GetFiles(dir + "Dumps", "*_t.description").Single();
+            AssemblyName entry = Assembly.GetEntryAssembly().GetName();
+            Assert.StartsWith(entry.Name + "_" + entry.Version + "_", Path.GetFileName(description));
             string text = File.ReadAllText(description);
             Assert.Contains("outer", text);
             Assert.Contains("inner", text);

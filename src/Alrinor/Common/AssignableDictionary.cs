@@ -133,8 +133,8 @@ namespace Alrinor.Common
             // Check if equal.
             if (other == null)
             {
-                // A null other ranks this instance first.
-                return -1;
+                // Any instance follows null.
+                return 1;
             }
 
             // Check size.

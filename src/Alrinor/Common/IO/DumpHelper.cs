@@ -110,8 +110,9 @@ namespace Alrinor.Common.IO
                 m_log.Fatal(strLogMessage);
                 // generate unique mini dump file
                 string strAppName = Assembly.GetEntryAssembly().FullName.Split(',').ElementAt(0);
-                // The dump is named {app}_{version}_{time}{id}.dmp. The time is UTC in the
-                // yyyyMMddhhmmss format, and the id is left out when it is empty.
+                // The dump is named {app}_{version}_{time}{id}.dmp. The version is the application's,
+                // the time is UTC in the yyyyMMddHHmmss format, and the id is left out when it is
+                // empty.
                 string strDestPath = ms_strPath;
                 PathHelper.StandardizePath(ref strDestPath);
                 if (false == Directory.Exists(strDestPath))
@@ -119,8 +120,8 @@ namespace Alrinor.Common.IO
                     Directory.CreateDirectory(strDestPath);
                 }
                 DateTime now = DateTime.UtcNow;
-                string strTime = now.ToString("yyyyMMddhhmmss");
-                string strVersion = Assembly.GetCallingAssembly().GetName().Version.ToString();
+                string strTime = now.ToString("yyyyMMddHHmmss");
+                string strVersion = Assembly.GetEntryAssembly().GetName().Version.ToString();
                 string strFileName = string.Format("{0}_{1}_{2}{3}.dmp",
                     strAppName, strVersion, strTime, string.IsNullOrEmpty(ms_strFileNameId) ? "" : ms_strFileNameId);
                 // MiniDumpWithFullMemory includes the process memory, so the file can be large.
