@@ -97,6 +97,7 @@ namespace Alrinor.Tests
                 Assert.Contains("RCPT TO:<alice@example.com>", received);
                 Assert.Contains("Subject: Alarm", received);
                 Assert.Contains("report.txt", received);
+                File.WriteAllText(attachment, "the attachment is released");
             }
             finally
             {
@@ -348,6 +349,12 @@ namespace Alrinor.Tests
             Processes.KillProcess("alrsleeper", 100);
             Thread.Sleep(300);
             Assert.False(Processes.IsProcessRunning("alrsleeper", true));
+
+            // a hidden program that is not waited for may print more than a pipe holds
+            string done = TempFolder.Create() + "done";
+            Assert.True(Processes.LaunchApp("/bin/sh", "-c \"head -c 1000000 /dev/zero; touch " + done + "\"", false, true));
+            for (int i = 0; i < 100 && !File.Exists(done); i++) Thread.Sleep(50);
+            Assert.True(File.Exists(done));
         }
     }
 }

@@ -10,13 +10,23 @@ using Xunit;
 namespace Alrinor.Tests
 {
     /// <summary>
-    /// Started by <see cref="FaultTests.CultureArgumentIgnoresCase"/> as a process of its own: starts the
-    /// core with this process's command line and prints the culture it set.
+    /// Started by the fault tests as a process of its own, outside the test host's handling of
+    /// unhandled exceptions: with /failing-delegate it runs a delegate executor whose queued delegate
+    /// throws and prints whether the executor stopped; otherwise it starts the core with this
+    /// process's command line and prints the culture it set.
     /// </summary>
     public static class Program
     {
         public static void Main(string[] args)
         {
+            if (args[0] == "/failing-delegate")
+            {
+                var failing = new DelegateExecutor("failing", 1, 2000);
+                failing.Start();
+                failing.AddQueuedDelegate((o, s) => { throw new InvalidOperationException("queued work failed"); }, null);
+                Console.Write(failing.WaitForStop() && !failing.IsAlive ? "stopped" : "running");
+                return;
+            }
             GlobalFilesAndPaths.SetRootPathForTest(args[0]);
             InitCore.Init(null, "CultureTest");
             Console.Write(CultureInfo.CurrentCulture.Name);
@@ -112,10 +122,10 @@ namespace Alrinor.Tests
             Assert.Equal(new[] { "/Project:A", "/ci:de" }, CommandLineArgsBasic.ParseArguments(" /Project:A /ci:de", false));
         }
 
-        [Fact]
-        public void CultureArgumentIgnoresCase()
+        /// <summary>Runs <see cref="Program"/> under Mono with the given arguments and returns what it printed.</summary>
+        private static string RunProgram(string arguments)
         {
-            var start = new ProcessStartInfo("mono", string.Format("\"{0}\" \"{1}\" /CI:de-DE", typeof(Program).Assembly.Location, TempFolder.Create()))
+            var start = new ProcessStartInfo("mono", string.Format("\"{0}\" {1}", typeof(Program).Assembly.Location, arguments))
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true
@@ -124,8 +134,20 @@ namespace Alrinor.Tests
             {
                 string output = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
-                Assert.Equal("de-DE", output);
+                return output;
             }
+        }
+
+        [Fact]
+        public void CultureArgumentIgnoresCase()
+        {
+            Assert.Equal("de-DE", RunProgram(string.Format("\"{0}\" /CI:de-DE", TempFolder.Create())));
+        }
+
+        [Fact]
+        public void FailingQueuedDelegateEndsOnlyTheWorkerThread()
+        {
+            Assert.Equal("stopped", RunProgram("/failing-delegate"));
         }
     }
 }

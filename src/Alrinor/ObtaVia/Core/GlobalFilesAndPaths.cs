@@ -292,9 +292,9 @@ namespace Alrinor.ObtaVia.Core
         /// <param name="strLogFileName">The log file name.</param>
         internal static void Init(string strProjectName, string strLogFileName)
         {
-            // This is checked before RootPath is first read, because that getter may fall back to
-            // the default folder and create it.
-            bool bValidRootPath = Directory.Exists(RootPath);
+            // The registry value is checked the way RootPath checks it, because that getter falls
+            // back to the default folder and creates it, so the folder itself always exists.
+            bool bValidRootPath = DirectoryBasic.IsDirectoryOnLocalDrive(RegistryBasic.DataRootPath, true);
 
             // The project name must be set before InitLogging, because LogFilesPath resolves to
             // that project's LogFiles folder.

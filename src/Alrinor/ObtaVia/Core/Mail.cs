@@ -40,6 +40,8 @@ namespace Alrinor.ObtaVia.Core
             GmMailSetting mailSettings
             )
         {
+            SmtpClient client = null;
+            MailMessage message = null;
             try
             {
                 // prepare receivers list
@@ -51,7 +53,7 @@ namespace Alrinor.ObtaVia.Core
                     return false;
                 }
 
-                var client = new SmtpClient(mailSettings.SmtpServer, mailSettings.SmtpPort);
+                client = new SmtpClient(mailSettings.SmtpServer, mailSettings.SmtpPort);
                 client.EnableSsl = mailSettings.EnableSsl;
                 client.DeliveryMethod = SmtpDeliveryMethod.Network;
 
@@ -63,7 +65,7 @@ namespace Alrinor.ObtaVia.Core
                     client.Credentials = cred;
                 }
 
-                var message = new MailMessage();
+                message = new MailMessage();
                 message.From = new MailAddress(mailSettings.AddressOfSender);
                 message.Subject = subject;
                 message.Body = body;
@@ -74,7 +76,11 @@ namespace Alrinor.ObtaVia.Core
                     message.To.Clear();
                     message.To.Add(new MailAddress(receiver));
 
-                    // Add attachments
+                    // Add attachments; those of the previous receiver release their files first
+                    foreach (Attachment attachment in message.Attachments)
+                    {
+                        attachment.Dispose();
+                    }
                     message.Attachments.Clear();
                     if (fileAttachments != null && fileAttachments.Any())
                     {
@@ -106,6 +112,17 @@ namespace Alrinor.ObtaVia.Core
             {
                 Log.Error(e);
                 return false;
+            }
+            finally
+            {
+                // releases the attachment files and the connection
+                if (message != null)
+                {
+                    message.Attachments.Dispose();
+                    message.Dispose();
+                }
+                if (client != null)
+                    client.Dispose();
             }
         }
 

@@ -147,6 +147,9 @@ namespace Alrinor.ObtaVia.Core
 					}
 					else
 					{
+						// The redirected output is read and dropped, so a full pipe cannot block the program.
+						if (hidden)
+							p.BeginOutputReadLine();
 						MsLog.InfoFormat("Successfully launched '{0} {1}'. Not waiting.", executable, arguments);
 					}
 					return true;

@@ -57,7 +57,10 @@ namespace Alrinor.ObtaVia.Core
             }
             catch (Exception ex)
             {
-                response = null;
+                // An error status arrives as a WebException whose response is closed here; a
+                // response already received is closed by the finally block.
+                if (ex is WebException webException && webException.Response != null)
+                    webException.Response.Close();
                 m_log.ErrorFormat("By sending request {0} the following exception occured: {1}", requestUriString, ex);
                 return false;
             }
@@ -128,8 +131,10 @@ namespace Alrinor.ObtaVia.Core
             }
             catch (Exception ex)
             {
-                // Clearing response means the finally block will not close it after an exception.
-                response = null;
+                // An error status arrives as a WebException whose response is closed here; a
+                // response already received is closed by the finally block.
+                if (ex is WebException webException && webException.Response != null)
+                    webException.Response.Close();
                 m_log.ErrorFormat("By sending request {0} the following exception occured: {1}", requestUriString, ex);
                 return false;
             }

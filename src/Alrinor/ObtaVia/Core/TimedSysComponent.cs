@@ -23,6 +23,11 @@ namespace Alrinor.ObtaVia.Core
 
         protected virtual void Dispose(bool bIsDisposing)
         {
+            if (m_timer != null)
+            {
+                m_timer.Dispose();
+                m_timer = null;
+            }
             if (m_eventStopped != null)
             {
                 m_eventStopped.Dispose();

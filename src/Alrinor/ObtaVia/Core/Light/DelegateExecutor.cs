@@ -94,7 +94,7 @@ namespace Alrinor.ObtaVia.Core.Light
                 m_iParalledCount++;
                 // Runs on the thread pool. The delegate receives stopObj, or this executor if none
                 // is given, so it can check IsStopped.
-                executorDelegate.BeginInvoke(objPassedToDel, (stopObj != null) ? stopObj : this, ParallelCallback, null);
+                executorDelegate.BeginInvoke(objPassedToDel, (stopObj != null) ? stopObj : this, ParallelCallback, executorDelegate);
             }
 
             return true;
@@ -102,6 +102,15 @@ namespace Alrinor.ObtaVia.Core.Light
 
         private void ParallelCallback(IAsyncResult iar)
         {
+            // EndInvoke releases the call's wait handle and raises an exception the delegate threw.
+            try
+            {
+                ((ExecutorDelegate)iar.AsyncState).EndInvoke(iar);
+            }
+            catch (Exception ex)
+            {
+                ms_log.ErrorFormat("DelegateExecutor: {0} parallel delegate failed: {1}", m_threadQueuedDel.Name, ex);
+            }
             lock (this)
             {
                 // Runs when a parallel call completes. The last completion signals the event
@@ -216,7 +225,8 @@ namespace Alrinor.ObtaVia.Core.Light
                                 if (del == null)
                                     break;
                                 // Called outside the lock so AddQueuedDelegate is not blocked
-                                // while a delegate runs. An exception here ends the thread.
+                                // while a delegate runs. An exception here is logged and ends the
+                                // thread.
                                 del.m_Delegate(del.m_objPassedToDel, this);
                             }
                             break;
@@ -235,6 +245,10 @@ namespace Alrinor.ObtaVia.Core.Light
             {
                 ms_log.ErrorFormat("QueuedDelThread: aborted {0}", m_threadQueuedDel.Name);
                 Thread.ResetAbort(); 
+            }
+            catch (Exception ex)
+            {
+                ms_log.ErrorFormat("QueuedDelThread: exception in {0}: {1}", m_threadQueuedDel.Name, ex);
             }
             ms_log.InfoFormat("QueuedDelThread: exit {0}", m_threadQueuedDel.Name);
         }
