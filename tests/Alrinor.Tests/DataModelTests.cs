@@ -36,6 +36,9 @@ namespace Alrinor.Tests
             Assert.True(point.IsValid);
             Assert.False(new GmPoint().IsValid);
             Assert.True(new GmPoint { ID = 1 }.CompareTo(new GmPoint { ID = 2 }) < 0);
+            var unchanged = new GmPoint { ID = 2 };
+            unchanged.StateOfObject = GmState.Unchanged;
+            Assert.True(unchanged.CompareTo(new GmPoint { ID = 1 }) > 0);
             Assert.Throws<NullReferenceException>(() => point.CompareTo(null));
         }
 
@@ -66,7 +69,10 @@ namespace Alrinor.Tests
             var point = new GmPoint();
             point.PropertyChanged += (s, e) => names.Add(e.PropertyName);
             point.Description = "d";
-            Assert.Equal(new[] { "Easting", "PointId", "Description" }, names);
+            var sensor = new GmTpsSensor();
+            sensor.PropertyChanged += (s, e) => names.Add(e.PropertyName);
+            sensor.AccuracyPpm = 2;
+            Assert.Equal(new[] { "Easting", "PointId", "Description", "AccuracyPpm" }, names);
             Assert.True(result.IsModified);
             Assert.Equal(1.0, result.Easting);
         }
@@ -245,6 +251,8 @@ namespace Alrinor.Tests
             var setup = new GmTpsSetup { Orientation = 0.5, VCircleIndexCorr = 0.01, InstrumentHeight = 1.6 };
             var measurement = new GmTpsMeasurement { SlopeDistance = 100, AtmosPpm = 20, RefPpm = -10, HzAngle = 1.0, VAngle = 1.5 };
             Assert.Equal(0.0, measurement.GetMeasValue(GmObservationType.enumObservationType.typeObservationOrientation));
+            Assert.Equal(1.0, measurement.GetMeasValue(GmObservationType.enumObservationType.typeObservationCorrectedHzAngle));
+            Assert.Equal(1.5, measurement.GetAllMeasurementValues()[GmObservationType.enumObservationType.typeObservationCorrectedVAngle]);
             measurement.TpsSetup = setup;
             Assert.Equal(100.002, measurement.GetMeasValue(GmObservationType.enumObservationType.typeObservationSlopeDistanceAtmosPpmCorrected), 9);
             Assert.Equal(99.999, measurement.GetMeasValue(GmObservationType.enumObservationType.typeObservationSlopeDistanceRefPpmCorrected), 9);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.Threading;
@@ -48,6 +49,38 @@ namespace Alrinor.Tests
         public void EventsDifferingInTpsSensorAreNotEqual()
         {
             Assert.NotEqual(new GmEvent { TpsSensorId = 1 }, new GmEvent { TpsSensorId = 2 });
+        }
+
+        private static void AssertEqualAndHashAlike(object left, object right)
+        {
+            Assert.True(left.Equals(right));
+            Assert.Equal(left.GetHashCode(), right.GetHashCode());
+        }
+
+        [Fact]
+        public void EqualObjectsHashAlike()
+        {
+            var point = new GmPoint { ID = 1, Name = "P" };
+            point.StateOfObject = GmState.Unchanged;
+            var points = new HashSet<GmPoint> { point };
+            point.LimitClass = new GmLimitClass();
+            Assert.Contains(point, points);
+
+            AssertEqualAndHashAlike(new GmLimitCheck { ID = 1, Name = "a" }, new GmLimitCheck { ID = 2, Name = "b" });
+            AssertEqualAndHashAlike(new GmNullMeasurement { ID = 1, Name = "a" }, new GmNullMeasurement { ID = 2, Name = "b" });
+            AssertEqualAndHashAlike(new GmProfile { ID = 1, Name = "a" }, new GmProfile { ID = 2, Name = "b" });
+            var epoch = new DateTime(2021, 3, 1, 9, 0, 0, DateTimeKind.Local);
+            AssertEqualAndHashAlike(new GmObservation { ID = 1, Epoch = epoch }, new GmObservation { ID = 2, Epoch = epoch.AddMilliseconds(3) });
+        }
+
+        [Fact]
+        public void TpsSensorCopyHasItsOwnSetups()
+        {
+            var sensor = new GmTpsSensor { Name = "T", Setups = new List<GmTpsSetup> { new GmTpsSetup { ID = 1 } } };
+            var copy = new GmTpsSensor(sensor);
+            Assert.True(copy.Equals(sensor));
+            copy.Setups.Add(new GmTpsSetup { ID = 2 });
+            Assert.Single(sensor.Setups);
         }
 
         [Fact]

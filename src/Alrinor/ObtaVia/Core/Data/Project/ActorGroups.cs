@@ -669,7 +669,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 
 		public override int GetHashCode()
 		{
-			int result = base.GetHashCode();
+			int result = 0;
 			result = (result * 397) ^ _seqeunceNumber;
 			result = (result * 397) ^ _genericSensorId;
 			result = (result * 397) ^ _tpsSensorId;

@@ -59,12 +59,13 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 		}
 		
 		/// <summary>
-		/// Returns the hash code of an object.
+		/// Returns the hash code of an object. The state is left out: every property change sets
+		/// it, and the hash code of a stored object must not change with it.
 		/// </summary>
 		/// <returns>hash code of an object</returns>
 		public override int GetHashCode()
 		{
-			return (int)StateOfObject;
+			return 0;
 		}
 
 		/// <summary>

@@ -44,12 +44,14 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 			{
 				throw new NullReferenceException();
 			}
-			var result = base.CompareTo(other);
+			// The ID decides, so editing a stored element does not move it; the state only breaks
+			// ties.
+			var result = _id.CompareTo(other._id);
 			if (result != 0)
 			{
 				return result;
 			}
-			return _id.CompareTo(other._id);
+			return base.CompareTo(other);
 		}
 
         #region IComparable Members

@@ -48,9 +48,11 @@ namespace Alrinor.ObtaVia.Core.Data.Project
             }
             if (_name == null)
             {
+                // A null name sorts first, as String.Compare below sorts it when only the other
+                // name is null.
                 if (other._name != null)
                 {
-                    return 1;
+                    return -1;
                 }
                 return 0;
             }

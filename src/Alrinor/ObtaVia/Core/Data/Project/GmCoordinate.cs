@@ -239,15 +239,11 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         /// <returns>A hash code for the current GmCoordinate.</returns>
         public override int GetHashCode()
         {
-            // The hash uses exact field values while Equals uses tolerances, so two coordinates
-            // that are equal may still hash differently.
+            // The coordinates and the epoch, which Equals compares within tolerances, are left
+            // out, so two coordinates that are equal hash alike.
             int result = base.GetHashCode();
-            result = (result * 397) ^ _easting.GetHashCode();
-            result = (result * 397) ^ _northing.GetHashCode();
-            result = (result * 397) ^ _height.GetHashCode();
             result = (result * 397) ^ (int)_type;
             result = (result * 397) ^ _pointId;
-            result = (result * 397) ^ _epoch.GetHashCode();
 
             return result;
         }

@@ -166,14 +166,13 @@ namespace Alrinor.ObtaVia.Core.Data.Project
     {
       unchecked
       {
-        int hashCode = base.GetHashCode();
+        // The base fields, which Equals does not compare, and the tolerances, which it compares
+        // within a tolerance, are left out of the hash.
+        int hashCode = 0;
         hashCode = (hashCode*397) ^ _method.GetHashCode();
         hashCode = (hashCode*397) ^ _active.GetHashCode();
         hashCode = (hashCode*397) ^ _observationTypeId.GetHashCode();
         hashCode = (hashCode*397) ^ _timeInterval.GetHashCode();
-        hashCode = (hashCode*397) ^ _tolerance1.GetHashCode();
-        hashCode = (hashCode*397) ^ _tolerance2.GetHashCode();
-        hashCode = (hashCode*397) ^ _tolerance3.GetHashCode();
         // The observation type is left out of the hash; that stays consistent, because equal
         // objects still hash alike.
         return hashCode;

@@ -855,9 +855,9 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         {
             unchecked
             {
-                // The related objects, _messageType and _limitChecksId are not part of the hash.
-                // Equal messages still hash the same, because every hashed field is also compared
-                // in Equals.
+                // The related objects, _messageType, _limitChecksId and the epochs, which Equals
+                // compares within a tolerance, are not part of the hash. Equal messages still hash
+                // the same, because every hashed field is compared exactly in Equals.
                 var hashCode = base.GetHashCode();
                 hashCode = (hashCode * 397) ^ _monitoringSysId;
                 hashCode = (hashCode * 397) ^ _pointId;
@@ -865,10 +865,8 @@ namespace Alrinor.ObtaVia.Core.Data.Project
                 hashCode = (hashCode * 397) ^ _tpsSensorId;
                 hashCode = (hashCode * 397) ^ _genericSensorId;
                 hashCode = (hashCode * 397) ^ _pointGroupId;
-                hashCode = (hashCode * 397) ^ _epoch.GetHashCode();
                 hashCode = (hashCode * 397) ^ (int)_type;
                 hashCode = (hashCode * 397) ^ (_customText != null ? _customText.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ _acknowledgeEpoch.GetHashCode();
                 hashCode = (hashCode * 397) ^ (int)_messageState;
                 return hashCode;
             }
@@ -1330,7 +1328,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
                     {
                         // If the conversion throws, nothing from the custom text is appended, and
                         // the header built so far is returned.
-                        var msg = ex.Message;
+                        MsLog.Error("Custom message text could not be converted.", ex);
                     }
                 }
                 else

@@ -69,7 +69,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         }
 
         /// <summary>
-        /// The base fields are not compared here, while GetHashCode starts from the base hash.
+        /// The base fields are not compared here, and GetHashCode leaves them out too.
         /// </summary>
         public bool Equals(GmNullMeasurement other)
         {
@@ -96,16 +96,16 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 
         /// <summary>
         /// Point and ObservationType are left out of the hash; records that differ only in those
-        /// links still share a bucket.
+        /// links still share a bucket. The base fields and the null value, which Equals compares
+        /// within a tolerance, are left out as well.
         /// </summary>
         public override int GetHashCode()
         {
-            var hashCode = base.GetHashCode();
+            var hashCode = 0;
             // The multiply by 397 is not wrapped in unchecked, so it follows the project's
             // overflow-check setting.
             hashCode = (hashCode*397) ^ _pointId.GetHashCode();
             hashCode = (hashCode*397) ^ _observationTypeId.GetHashCode();
-            hashCode = (hashCode*397) ^ _nullValue.GetHashCode();
             hashCode = (hashCode*397) ^ _epoch.GetHashCode();
             hashCode = (hashCode*397) ^ (_description != null ? _description.GetHashCode() : 0);
             return hashCode;

@@ -119,8 +119,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         }
 
         /// <summary>
-        /// Epochs within 5 ms of each other count as equal. This slack is not matched in
-        /// GetHashCode, which hashes the exact epoch, so equal objects can hash differently.
+        /// Epochs within 5 ms of each other count as equal, so GetHashCode leaves the epoch out.
         /// </summary>
         public bool Equals(GmObservation other)
         {
@@ -147,17 +146,16 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         }
 
         /// <summary>
-        /// The base hash is included, but base fields are not compared in Equals.
+        /// The base fields, which Equals does not compare, and the epoch and value, which it
+        /// compares within a tolerance, are left out.
         /// </summary>
         public override int GetHashCode()
         {
-            var hashCode = base.GetHashCode();
+            var hashCode = 0;
             hashCode = (hashCode*397) ^ _pointId.GetHashCode();
             hashCode = (hashCode*397) ^ _observationTypeId.GetHashCode();
             hashCode = (hashCode*397) ^ _genericSetupId.GetHashCode();
             hashCode = (hashCode*397) ^ _cycleHistoryId.GetHashCode();
-            hashCode = (hashCode*397) ^ _epoch.GetHashCode();
-            hashCode = (hashCode*397) ^ _floatValue.GetHashCode();
             hashCode = (hashCode*397) ^ _state.GetHashCode();
             return hashCode;
         }

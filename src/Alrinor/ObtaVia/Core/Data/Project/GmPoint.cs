@@ -276,14 +276,11 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         {
             unchecked
             {
-                // Coordinates, limit class and profile references are left out of the hash.
+                // Coordinates, limit class and profile references are left out of the hash, and
+                // so are the creation time and the doubles, which Equals compares within a
+                // tolerance.
                 int hashCode = base.GetHashCode();
                 hashCode = (hashCode * 397) ^ (_description != null ? _description.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ _creationTime.GetHashCode();
-                hashCode = (hashCode * 397) ^ _exAcross.GetHashCode();
-                hashCode = (hashCode * 397) ^ _exLength.GetHashCode();
-                hashCode = (hashCode * 397) ^ _reflectorHeight.GetHashCode();
-                hashCode = (hashCode * 397) ^ _reflectorConstant.GetHashCode();
                 hashCode = (hashCode * 397) ^ (int)_reflectorType;
                 hashCode = (hashCode * 397) ^ _scanType;
                 hashCode = (hashCode * 397) ^ _monitoringSysId;

@@ -141,8 +141,9 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         {
             unchecked
             {
-                var hashCode = base.GetHashCode();
-                // Points are left out of the hash.
+                // Points and the base fields, which Equals does not compare, are left out of the
+                // hash.
+                var hashCode = 0;
                 hashCode = (hashCode * 397) ^ _azimuth.GetHashCode();
                 hashCode = (hashCode * 397) ^ (_description != null ? _description.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (int)_type;

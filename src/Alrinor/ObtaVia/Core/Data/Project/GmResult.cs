@@ -227,9 +227,8 @@ namespace Alrinor.ObtaVia.Core.Data.Project
     }
 
     /// <summary>
-    /// Doubles are hashed exactly although Equals uses tolerances, so two equal results can still
-    /// hash differently when values differ inside the tolerance. Displacements, type, state and
-    /// point are left out.
+    /// The doubles, which Equals compares within tolerances, are left out, and so are type, state
+    /// and point.
     /// </summary>
     public override int GetHashCode()
     {
@@ -238,12 +237,6 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         var result = base.GetHashCode();
         result = (result * 397) ^ _pointId;
         result = (result * 397) ^ _epoch.GetHashCode();
-        result = (result * 397) ^ _easting.GetHashCode();
-        result = (result * 397) ^ _northing.GetHashCode();
-        result = (result * 397) ^ _height.GetHashCode();
-        result = (result * 397) ^ _eastingDiff.GetHashCode();
-        result = (result * 397) ^ _northingDiff.GetHashCode();
-        result = (result * 397) ^ _heightDiff.GetHashCode();
         return result;
       }
     }

@@ -189,7 +189,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
             // a null source value stays null.
             if (other._commParam != null)
             {
-                _commParam = CommunicationParam.CreateFromRawParam(other._commParam.GetRawParam() + "_ACTIVE");
+                _commParam = CommunicationParam.CreateFromRawParam(other._commParam.GetRawParam());
             }
             else
             {

@@ -1060,11 +1060,11 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 				case GmObservationType.enumObservationType.typeObservationSlopeDistanceRefPpmCorrected:
 					return SlopeDistance * ( 1 + ( RefPpm / 1000000 ) );
 				case GmObservationType.enumObservationType.typeObservationCorrectedHzAngle:
-					// This dereferences TpsSetup without a null check, unlike the orientation case
-					// below. It requires a linked setup.
-					return HzAngle + TpsSetup.Orientation;
+					// Without a linked setup there is no correction, as in the orientation case
+					// below.
+					return HzAngle + (TpsSetup == null ? 0.0 : TpsSetup.Orientation);
 				case GmObservationType.enumObservationType.typeObservationCorrectedVAngle:
-					return VAngle + TpsSetup.VCircleIndexCorr;
+					return VAngle + (TpsSetup == null ? 0.0 : TpsSetup.VCircleIndexCorr);
 				case GmObservationType.enumObservationType.typeObservationOrientation:
 					// Returns 0.0 when no setup is linked.
 					return TpsSetup == null ? 0.0 : TpsSetup.Orientation;
@@ -1085,7 +1085,8 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 		/// </summary>
 		public Dictionary<GmObservationType.enumObservationType, double> GetAllMeasurementValues( )
 		{
-			// Both corrected angle types are included, so this needs a linked TpsSetup.
+			// Both corrected angle types are included; without a linked TpsSetup they hold the raw
+			// angles.
 			var observationTypes = new List<GmObservationType.enumObservationType>
 			                       {
 				                       GmObservationType.enumObservationType.typeObservationHzAngle,

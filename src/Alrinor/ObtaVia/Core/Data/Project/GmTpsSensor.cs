@@ -97,9 +97,8 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 			_accuracyVAngle = other._accuracyVAngle;
 			_accuracyHzAngle = other._accuracyHzAngle;
 			_model = other._model;
-            // The setup list is shared, not copied, so adding to or removing from it changes both
-            // sensors.
-            _setups = other._setups;
+            // The setup list is copied, so adding to or removing from it changes one sensor only.
+            ListHelper.Assign(ref _setups, other._setups);
 
 			return base.Assign( other );
 		}
@@ -311,10 +310,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
                 if (!value.Equals(_accuracyPpm))
 				{
 					_accuracyPpm = value;
-					// The notification uses the explicit name "AccuracyPPM", which does not match
-					// the property name AccuracyPpm. Listeners that bind by name must use that
-					// spelling.
-					OnPropertyChanged( "AccuracyPPM" );
+					OnPropertyChanged();
 				}
 			}
 		}
