@@ -65,7 +65,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 		{
 			// The default monitoring system is 1. The copy constructor skips this and takes the
 			// source's value instead, or 0 when the source is null.
-			_monitoringSysId = 1;
+			_monitoringSysId = Constants.DefaultMonitoringSysId;
 		}
 
 		public GmAction(GmAction gmAction)
@@ -914,7 +914,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 
 		protected GmGroup()
 		{
-			_monitoringSysId = 1;
+			_monitoringSysId = Constants.DefaultMonitoringSysId;
 		}
 
 		protected bool Assign(GmGroup other)
@@ -1296,26 +1296,26 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 		public static GmSimpleData GetGuiData(GmActorGroup gmActorGroup)
 		{
 			var simpleData = new GmSimpleData();
-			simpleData.SetInt(0, gmActorGroup.ID);
+			simpleData.SetInt((int)ActorGroupKey.ActorGroupId, gmActorGroup.ID);
 			// Throws if Items is null. EnsureActorGroup guarantees a list for event groups.
 			foreach (GmActorGroupItem item in gmActorGroup.Items)
 			{
 				// Each slot holds the value of the item that carries it, and 0 when none does.
-				if (item.TpsSensorId != 0 || !simpleData.HasValue(1))
+				if (item.TpsSensorId != 0 || !simpleData.HasValue((int)ActorGroupKey.TpsSensorId))
 				{
-					simpleData.SetInt(1, item.TpsSensorId);
+					simpleData.SetInt((int)ActorGroupKey.TpsSensorId, item.TpsSensorId);
 				}
-				if (item.TpsPointGroupId != 0 || !simpleData.HasValue(2))
+				if (item.TpsPointGroupId != 0 || !simpleData.HasValue((int)ActorGroupKey.TpsPointGroupId))
 				{
-					simpleData.SetInt(2, item.TpsPointGroupId);
+					simpleData.SetInt((int)ActorGroupKey.TpsPointGroupId, item.TpsPointGroupId);
 				}
-				if (item.GenericSensorId != 0 || !simpleData.HasValue(3))
+				if (item.GenericSensorId != 0 || !simpleData.HasValue((int)ActorGroupKey.GenericSensorId))
 				{
-					simpleData.SetInt(3, item.GenericSensorId);
+					simpleData.SetInt((int)ActorGroupKey.GenericSensorId, item.GenericSensorId);
 				}
-				if (item.ActionId != 0 || !simpleData.HasValue(4))
+				if (item.ActionId != 0 || !simpleData.HasValue((int)ActorGroupKey.ActionId))
 				{
-					simpleData.SetInt(4, item.ActionId);
+					simpleData.SetInt((int)ActorGroupKey.ActionId, item.ActionId);
 				}
 			}
 			return simpleData;

@@ -4,13 +4,14 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Alrinor.Common;
+using Alrinor.ObtaVia.Core.Data.Service;
 
 namespace Alrinor.ObtaVia.Core.Data.Project
 {
 	/// <summary>
 	/// Base class for all types that are elements in a job
 	/// </summary>
-    [DataContract(Namespace = "http://vendor.example/ObtaVia.Services.RestApi/v1")]
+    [DataContract(Namespace = GmServiceNamespace.Namespace)]
 	[Serializable]
 	public abstract class GmBaseEx : IGmObjectStatus, IAssignable, IComparable
 	{

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Alrinor.ObtaVia.Core.Data.Service;
 
 namespace Alrinor.ObtaVia.Core.Data.Project
 {
@@ -7,7 +8,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 	/// Base class for all types that have a unique identifier within a job and define a general behaviour for this
     /// kind of objects.
 	/// </summary>
-    [DataContract(Namespace = "http://vendor.example/ObtaVia.Services.RestApi/v1")]
+    [DataContract(Namespace = GmServiceNamespace.Namespace)]
     [Serializable]
 	public abstract class GmBaseIdEx : GmBaseEx, IGmObjectId, IComparable<GmBaseIdEx>
 	{

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Alrinor.ObtaVia.Core.Data.Service;
 
 namespace Alrinor.ObtaVia.Core.Data.Project
 {
@@ -7,7 +8,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 	/// Base class for all types that are persistable
 	/// </summary>
     [Serializable]
-    [DataContract(Namespace = "http://vendor.example/ObtaVia.Services.RestApi/v1")]
+    [DataContract(Namespace = GmServiceNamespace.Namespace)]
 	public abstract class GmBaseNamedIdEx : GmBaseIdEx, IGmObjectNamedId
 	{
 		/// <summary>

@@ -291,7 +291,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
             set
             {
                 // Changes below 1e-12 are ignored and raise no notification.
-                if (value.IsDifferent(_timeout, 1e-12))
+                if (value.IsDifferent(_timeout, Constants.Epsilon))
                 {
                     _timeout = value;
                     OnPropertyChanged("Timeout");

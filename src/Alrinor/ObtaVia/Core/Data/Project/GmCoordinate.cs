@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using Alrinor.Common;
+using Alrinor.ObtaVia.Core.Data.Service;
 
 namespace Alrinor.ObtaVia.Core.Data.Project
 {
@@ -9,7 +10,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
     /// contract members.
     /// </summary>
     [Serializable]
-    [DataContract(Name = "Coordinate", Namespace = "http://vendor.example/ObtaVia.Services.RestApi/v1")]
+    [DataContract(Name = "Coordinate", Namespace = GmServiceNamespace.Namespace)]
     public class GmCoordinate : GmBaseIdEx, IAssignable<GmCoordinate>, IEquatable<GmCoordinate>
     {
         #region Coordinate Types
@@ -318,7 +319,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
             {
                 // Changes up to 1e-6 are dropped, so the stored value stays the same and no
                 // notification is raised.
-                if (Math.Abs(value - _easting) > 0.000001)
+                if (Math.Abs(value - _easting) > Constants.CoordinateEpsilon)
                 {
                     _easting = value;
                     OnPropertyChanged("Easting");
@@ -331,7 +332,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
             get { return _northing; }
             set
             {
-                if (Math.Abs(value - _northing) > 0.000001)
+                if (Math.Abs(value - _northing) > Constants.CoordinateEpsilon)
                 {
                     _northing = value;
                     OnPropertyChanged("Northing");
@@ -344,7 +345,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
             get { return _height; }
             set
             {
-                if (Math.Abs(value - _height) > 0.000001)
+                if (Math.Abs(value - _height) > Constants.CoordinateEpsilon)
                 {
                     _height = value;
                     OnPropertyChanged("Height");

@@ -47,7 +47,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         {
             // New events default to monitoring system 1, and the copy constructor overwrites this
             // through Assign.
-            _monitoringSysId = 1;
+            _monitoringSysId = Constants.DefaultMonitoringSysId;
         }
 
         /// <summary>
@@ -308,8 +308,8 @@ namespace Alrinor.ObtaVia.Core.Data.Project
                 int msec = GetMsecOfDay(EndTime);
                 // if event end is zero, or one second before midnight
                 // then the end is midnight on the next day
-                if (msec == 0 || msec == ((int)(TimeSpan.TicksPerDay / 10000) - 1000) )
-                    msec = ((int)(TimeSpan.TicksPerDay / 10000));
+                if (msec == 0 || msec == ((int)(TimeSpan.TicksPerDay / TimeSpan.TicksPerMillisecond) - 1000) )
+                    msec = ((int)(TimeSpan.TicksPerDay / TimeSpan.TicksPerMillisecond));
                 dtEventEnd = dtDay.AddMilliseconds(msec);
             }
 

@@ -723,7 +723,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         public GmMessage()
         {
             // The default monitoring system id is 1, not 0.
-            _monitoringSysId = 1;
+            _monitoringSysId = Constants.DefaultMonitoringSysId;
             _messageState = enumMessageState.typeMessageNotAcknowledged;
         }
 
@@ -733,7 +733,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         /// </summary>
         public GmMessage(enumMessage eType, string strCustomText)
         {
-            _monitoringSysId = 1;
+            _monitoringSysId = Constants.DefaultMonitoringSysId;
             _messageState = enumMessageState.typeMessageNotAcknowledged;
 
             // Assignment goes through the properties on purpose. Epoch is converted with ToDbTime,

@@ -114,7 +114,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         {
             // New points belong to monitoring system 1 unless it is set otherwise. GmProfile uses
             // the same default.
-            _monitoringSysId = 1;
+            _monitoringSysId = Constants.DefaultMonitoringSysId;
             _coordinates = new List<GmCoordinate>();
         }
 
@@ -148,7 +148,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
                 nullCoordinate
             };
 
-            _monitoringSysId = 1;
+            _monitoringSysId = Constants.DefaultMonitoringSysId;
         }
 
         /// <summary>

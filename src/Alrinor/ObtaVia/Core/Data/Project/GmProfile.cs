@@ -45,7 +45,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         {
             // This goes through the property, so a change notification is raised during
             // construction.
-            MonitoringSysId = 1;
+            MonitoringSysId = Constants.DefaultMonitoringSysId;
         }
 
         /// <summary>

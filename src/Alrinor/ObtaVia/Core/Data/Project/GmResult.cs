@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Runtime.Serialization;
 
 using Alrinor.Common;
+using Alrinor.ObtaVia.Core.Data.Service;
 
 namespace Alrinor.ObtaVia.Core.Data.Project
 {
@@ -14,7 +15,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
   /// contract.
   /// </summary>
   [Serializable]
-  [DataContract(Name = "Result", Namespace = "http://vendor.example/ObtaVia.Services.RestApi/v1")]
+  [DataContract(Name = "Result", Namespace = GmServiceNamespace.Namespace)]
   public class GmResult : GmBaseIdEx, IAssignable<GmResult>, IEquatable<GmResult>, IGmMeasurement
   {
     #region public types
@@ -196,12 +197,12 @@ namespace Alrinor.ObtaVia.Core.Data.Project
           _easting.IsSameCoordinate(other._easting) &&
           _northing.IsSameCoordinate(other._northing) &&
           _height.IsSameCoordinate(other._height) &&
-          _eastingDiff.IsEqual(other._eastingDiff, 1e-12) &&
-          _northingDiff.IsEqual(other._northingDiff, 1e-12) &&
-          _heightDiff.IsEqual(other._heightDiff, 1e-12) &&
-          _longitudinalDisplacement.IsEqual(other._longitudinalDisplacement, 1e-12) &&
-          _transverseDisplacement.IsEqual(other._transverseDisplacement, 1e-12) &&
-          _heightDisplacement.IsEqual(other._heightDisplacement, 1e-12) &&
+          _eastingDiff.IsEqual(other._eastingDiff, Constants.Epsilon) &&
+          _northingDiff.IsEqual(other._northingDiff, Constants.Epsilon) &&
+          _heightDiff.IsEqual(other._heightDiff, Constants.Epsilon) &&
+          _longitudinalDisplacement.IsEqual(other._longitudinalDisplacement, Constants.Epsilon) &&
+          _transverseDisplacement.IsEqual(other._transverseDisplacement, Constants.Epsilon) &&
+          _heightDisplacement.IsEqual(other._heightDisplacement, Constants.Epsilon) &&
           _pointId.Equals(other._pointId) &&
           EqualsHelper.IsEqual(_point, other._point));
     }
@@ -432,7 +433,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
       set
       {
         // Displacements use a fixed 1e-12 tolerance instead of the distance tolerance.
-        if (value.IsDifferent(_longitudinalDisplacement, 1e-12) == true)
+        if (value.IsDifferent(_longitudinalDisplacement, Constants.Epsilon) == true)
         {
           _longitudinalDisplacement = value;
           OnPropertyChanged("LongitudinalDisplacement");
@@ -445,7 +446,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
       get { return (_transverseDisplacement); }
       set
       {
-        if (value.IsDifferent(_transverseDisplacement, 1e-12) == true)
+        if (value.IsDifferent(_transverseDisplacement, Constants.Epsilon) == true)
         {
           _transverseDisplacement = value;
           OnPropertyChanged("TransverseDisplacement");
@@ -458,7 +459,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
       get { return (_heightDisplacement); }
       set
       {
-        if (value.IsDifferent(_heightDisplacement, 1e-12) == true)
+        if (value.IsDifferent(_heightDisplacement, Constants.Epsilon) == true)
         {
           _heightDisplacement = value;
           OnPropertyChanged("HeightDisplacement");

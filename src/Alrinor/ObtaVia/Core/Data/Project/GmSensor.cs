@@ -149,7 +149,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         protected GmSensor() 
         {
             // The property is set directly here, and its setter raises no change notification.
-            MonitoringSysId = 1; 
+            MonitoringSysId = Constants.DefaultMonitoringSysId;
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using System.Globalization;
 using Alrinor.ObtaVia.Core.Data.Project;
 using Alrinor.Common;
 using System.Runtime.Serialization;
+using Alrinor.ObtaVia.Core.Data.Service;
 
 namespace Alrinor.ObtaVia.Core.Data.Projects
 {
@@ -13,7 +14,7 @@ namespace Alrinor.ObtaVia.Core.Data.Projects
     /// Projects properties
     /// </summary>
     [Serializable]
-    [DataContract(Name = "Project", Namespace = "http://vendor.example/ObtaVia.Services.RestApi/v1")]
+    [DataContract(Name = "Project", Namespace = GmServiceNamespace.Namespace)]
     public class GmProject : GmBaseNamedIdEx, IAssignable<GmProject>, IEquatable<GmProject>
     {
         #region Fields
