@@ -530,8 +530,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         {
             switch (observationType)
             {
-                case GmObservationType.enumObservationType
-                    .typeObservationFirstResultObservationType:
+                case GmObservationType.enumObservationType.typeObservationEasting:
                     return _easting;
 
                 case GmObservationType.enumObservationType.typeObservationNorthing:

@@ -277,8 +277,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
     {
       switch (observationType)
       {
-        // This enum member stands for Easting, the first result observation type.
-        case GmObservationType.enumObservationType.typeObservationFirstResultObservationType: // first result type = Easting
+        case GmObservationType.enumObservationType.typeObservationEasting:
           return (int)enumResultBitMaskFlags.eBitMask_Easting;
 
         case GmObservationType.enumObservationType.typeObservationNorthing:
@@ -657,7 +656,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
     {
       switch (observationType)
       {
-        case GmObservationType.enumObservationType.typeObservationFirstResultObservationType: // first result type = Easting
+        case GmObservationType.enumObservationType.typeObservationEasting:
           return (_easting);
 
         case GmObservationType.enumObservationType.typeObservationNorthing:
@@ -739,7 +738,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
     /// </summary>
     public bool IsValidObservationType(GmObservationType.enumObservationType eType)
     {
-      return (eType == GmObservationType.enumObservationType.typeObservationFirstResultObservationType) ||
+      return (eType == GmObservationType.enumObservationType.typeObservationEasting) ||
           (eType == GmObservationType.enumObservationType.typeObservationNorthing) ||
           (eType == GmObservationType.enumObservationType.typeObservationHeight) ||
           (eType == GmObservationType.enumObservationType.typeObservationLongitudinalDisplacement) ||
@@ -753,7 +752,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
     {
       switch (eType)
       {
-        case GmObservationType.enumObservationType.typeObservationFirstResultObservationType: // first result type = Easting
+        case GmObservationType.enumObservationType.typeObservationEasting:
           return Easting;
 
         case GmObservationType.enumObservationType.typeObservationNorthing:
@@ -787,7 +786,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
     public Dictionary<GmObservationType.enumObservationType, double> GetAllMeasurementValues()
     {
       var allMeasVals = new Dictionary<GmObservationType.enumObservationType, double>();
-      allMeasVals[GmObservationType.enumObservationType.typeObservationFirstResultObservationType] = Easting;
+      allMeasVals[GmObservationType.enumObservationType.typeObservationEasting] = Easting;
       allMeasVals[GmObservationType.enumObservationType.typeObservationNorthing] = Northing;
       allMeasVals[GmObservationType.enumObservationType.typeObservationHeight] = Height;
       allMeasVals[GmObservationType.enumObservationType.typeObservationLongitudinalDisplacement] = LongitudinalDisplacement;
