@@ -87,8 +87,7 @@ namespace System
             // DecodeFromBase64, e.g. "hi" becomes bytes 0x68 0x69 and then "aGk=". Null data
             // throws ArgumentNullException.
             byte[] encData_byte = System.Text.Encoding.UTF8.GetBytes(data);
-            string encodedData = Convert.ToBase64String(encData_byte);
-            return encodedData;
+            return Convert.ToBase64String(encData_byte);
         }
 
         //-------------------------------------------------------------------------
@@ -109,8 +108,7 @@ namespace System
             int charCount = utf8Decode.GetCharCount(todecode_byte, 0, todecode_byte.Length);
             char[] decoded_char = new char[charCount];
             utf8Decode.GetChars(todecode_byte, 0, todecode_byte.Length, decoded_char, 0);
-            string result = new String(decoded_char);
-            return result;
+            return new String(decoded_char);
         }
 
         //-------------------------------------------------------------------------

@@ -22,8 +22,7 @@ namespace Alrinor.Common.Security
             // Return hash-value
             using (HashAlgorithm hash = new SHA1CryptoServiceProvider())
             {
-                byte[] bufferHashValue = hash.ComputeHash(buffer);
-                return bufferHashValue;
+                return hash.ComputeHash(buffer);
             }
         }
 
@@ -40,8 +39,7 @@ namespace Alrinor.Common.Security
             // Return hash-value
             using (HashAlgorithm hash = new MD5CryptoServiceProvider())
             {
-                byte[] bufferHashValue = hash.ComputeHash(buffer);
-                return bufferHashValue;
+                return hash.ComputeHash(buffer);
             }           
         }
 
@@ -53,8 +51,7 @@ namespace Alrinor.Common.Security
         public static string GetSHA1HashAsBase64String(string password)
         {
             var byteHash = GetSHA1Hash(password);
-            var base64Hash = Convert.ToBase64String(byteHash);
-            return base64Hash;
+            return Convert.ToBase64String(byteHash);
         }
 
         /// <summary>
@@ -65,8 +62,7 @@ namespace Alrinor.Common.Security
         public static string GetMD5HashAsBase64String(string password)
         {
             var byteHash = GetMD5Hash(password);
-            var base64Hash = Convert.ToBase64String(byteHash);
-            return base64Hash;
+            return Convert.ToBase64String(byteHash);
         }
 
         /// <summary>

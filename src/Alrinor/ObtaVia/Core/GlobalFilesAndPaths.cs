@@ -451,7 +451,7 @@ namespace Alrinor.ObtaVia.Core
         public static List<string> GetProjectSubDirs()
         {
             // This is the set of folders a project directory is expected to contain.
-            List<string> listResult = new List<string>
+            return new List<string>
             {
                 FolderConfiguration,
                 FolderGraphics,
@@ -471,8 +471,6 @@ namespace Alrinor.ObtaVia.Core
                 FolderIntergraph,
                 FolderBackup
             };
-
-            return listResult;
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace Alrinor.ObtaVia.Core
 
             var req = (HttpWebRequest)WebRequest.Create(requestUriString);
             req.Method = "GET";
-            req.ContentType = (contentType);
+            req.ContentType = contentType;
             // A GET carries no body, so the content length is fixed at zero.
             req.ContentLength = 0;
 
@@ -89,7 +89,7 @@ namespace Alrinor.ObtaVia.Core
 
             var req = (HttpWebRequest)WebRequest.Create(requestUriString);
             req.Method = "GET";
-            req.ContentType = (contentType); 
+            req.ContentType = contentType; 
             req.ContentLength = 0;
 
             HttpWebResponse response = null;

@@ -190,8 +190,7 @@ namespace Alrinor.ObtaVia.Core
             Int64 iNextDueTimeUTCTimerStamp = iLastReadUTCTimeStamp + (iNextDueTimeMSec * TimeSpan.TicksPerMillisecond) - (iLastReadUTCTimeStamp % (iNextDueTimeMSec * TimeSpan.TicksPerMillisecond)) - iLastReadUTCTimeStamp;
             // Adding half a millisecond in ticks before the integer division rounds to the nearest
             // millisecond.
-            int iDueTimeUpdateTimer = (int)((iNextDueTimeUTCTimerStamp + (TimeSpan.TicksPerMillisecond / 2)) / TimeSpan.TicksPerMillisecond); //round to next ms
-            return iDueTimeUpdateTimer;
+            return (int)((iNextDueTimeUTCTimerStamp + (TimeSpan.TicksPerMillisecond / 2)) / TimeSpan.TicksPerMillisecond); //round to next ms
         }
     }
 }

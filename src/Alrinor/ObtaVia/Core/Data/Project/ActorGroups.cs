@@ -206,10 +206,8 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 			{
 				// An action needs a command and a defined type. Description and parameters are
 				// optional.
-				bool result = (!string.IsNullOrEmpty(Command)) &&
-							  (Type > enumActions.eActionUndefined);
-
-				return result;
+				return (!string.IsNullOrEmpty(Command)) &&
+					   (Type > enumActions.eActionUndefined);
 			}
 		}
 
@@ -631,7 +629,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 
 			// Equality also covers the referenced objects and InitData. The hash uses only the
 			// IDs, so equal items always hash alike.
-			var result = _seqeunceNumber == other._seqeunceNumber
+			return _seqeunceNumber == other._seqeunceNumber
 							&& _genericSensorId == other._genericSensorId
 							&& Equals(_genericSensor, other._genericSensor)
 							&& _tpsSensorId == other._tpsSensorId
@@ -641,8 +639,6 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 							&& _actionId == other._actionId
 							&& Equals(_action, other._action)
 							&& Equals(InitData, other.InitData);
-
-			return result;
 		}
 
 		#endregion

@@ -553,7 +553,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
             double deltaNorthing = northingTarget - _northing;
             double deltaHeight = heightTarget - _height;
 
-            return (double)System.Math.Sqrt((deltaEasting * deltaEasting) + (deltaNorthing * deltaNorthing) + (deltaHeight * deltaHeight));
+            return System.Math.Sqrt((deltaEasting * deltaEasting) + (deltaNorthing * deltaNorthing) + (deltaHeight * deltaHeight));
         }
 
         /// <summary>
@@ -564,7 +564,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
             double deltaEasting = eastingTarget - _easting;
             double deltaNorthing = northingTarget - _northing;
 
-            return (double)System.Math.Sqrt((deltaEasting * deltaEasting) + (deltaNorthing * deltaNorthing));
+            return System.Math.Sqrt((deltaEasting * deltaEasting) + (deltaNorthing * deltaNorthing));
         }
 
         /// <summary>

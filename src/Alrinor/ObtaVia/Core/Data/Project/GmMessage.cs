@@ -762,7 +762,6 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         /// </summary>
         public bool Assign(GmMessage other)
         {
-            var baseResult = false;
             if (other == null)
             {
                 return false;
@@ -788,8 +787,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
             _pointGroup = other._pointGroup;
 
             // Base state is copied last, and its result alone decides the return value.
-            baseResult = base.Assign(other);
-            return baseResult;
+            return base.Assign(other);
         }
 
         /// <summary>
@@ -1280,8 +1278,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
             string strOut;
 
             // Uses the converted Epoch, not the stored database form.
-            var dt = Epoch;
-            strOut = dt.ToString("dd.MM.yyyy HH:mm:ss");
+            strOut = Epoch.ToString("dd.MM.yyyy HH:mm:ss");
             strOut = strOut + " " + project + " ";
 
             if (TpsSensor != null && !string.IsNullOrEmpty(TpsSensor.Name))
@@ -1386,7 +1383,6 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         public bool Assign(GmMonitoringSystem other)
         {
 
-            var baseResult = false;
             if (other == null)
             {
                 return false;
@@ -1396,9 +1392,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
             _epoch = other._epoch;
             _active = other._active;
 
-            baseResult = base.Assign(other);
-
-            return baseResult;
+            return base.Assign(other);
 
         }
 

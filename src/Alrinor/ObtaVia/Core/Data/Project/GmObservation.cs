@@ -331,9 +331,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
         /// <returns>true/false</returns>
         public bool IsValidObservationType(GmObservationType.enumObservationType eType)
         {
-            bool bRetValue = (eType == _observationType.GetObservationType);
-
-            return bRetValue;
+            return (eType == _observationType.GetObservationType);
         }
 
         /// <summary>

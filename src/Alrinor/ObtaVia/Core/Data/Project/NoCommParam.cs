@@ -70,11 +70,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 		/// </summary>
 		public override int GetHashCode()
 		{
-			unchecked
-			{
-				int result = 397;
-				return result;
-			}
+			return 397;
 		}
 
 		#endregion
