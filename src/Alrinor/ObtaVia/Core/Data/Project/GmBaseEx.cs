@@ -86,7 +86,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 			return true;
 		}
 
-		#region IComparable<GmBase> Members
+		#region IComparable<GmBaseEx> Members
 
 		public int CompareTo(GmBaseEx other)
 		{

@@ -132,7 +132,7 @@ namespace Alrinor.ObtaVia.Core.Data.Project
 
         #endregion
 
-        #region IEquatable<GmDbAutoExportxPath> Members
+        #region IEquatable<GmDbAutoExport> Members
 
         /// <summary>
         /// Determines whether the specified GmDbAutoExportxPath is equal to the current GmDbAutoExport.
